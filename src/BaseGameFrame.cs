@@ -104,7 +104,7 @@ public class BaseGameFrame : MonoBehaviour
 	/// <summary>
 	/// Runs on this component, so this object must be active.
 	/// </summary>
-	public void AlphaChangeEffect(Renderer renderer , float beginAlpha , float endAlpha , float time , AlphaChangeEffectCallBack callBack)
+	public void AlphaChangeEffect(Renderer renderer , float beginAlpha , float endAlpha , float time , AlphaChangeEffectCallBack callBack = null)
 	{
 		StartCoroutine(AlphaChangeEffectCoroutine(renderer,beginAlpha,endAlpha,time,callBack));
 	}
@@ -129,7 +129,7 @@ public class BaseGameFrame : MonoBehaviour
 	}
 
 
-	protected IEnumerator  AlphaChangeEffectCoroutine(Text text, float beginAlpha, float endAlpha, float time, AlphaChangeEffectCallBack callBack)
+	protected IEnumerator  AlphaChangeEffectCoroutine(Text text, float beginAlpha, float endAlpha, float time, AlphaChangeEffectCallBack callBack = null)
 	{	
 		float curAlpha = beginAlpha;
 		float curTime = 0;
@@ -180,14 +180,14 @@ public class BaseGameFrame : MonoBehaviour
 	}
 	
 	
-	protected IEnumerator AlphaChangeEffectCoroutine(InputField inputField , float beginAlpha , float endAlpha , float time , AlphaChangeEffectCallBack callBack )
+	protected IEnumerator AlphaChangeEffectCoroutine(InputField inputField , float beginAlpha , float endAlpha , float time , AlphaChangeEffectCallBack callBack = null )
 	{
 		// Only the InputField's text component is faded.
 		Text text = inputField.textComponent;
 		yield return StartCoroutine(AlphaChangeEffectCoroutine(text, beginAlpha, endAlpha, time, callBack));
 	}
 	
-	protected IEnumerator AlphaChangeEffectCoroutine(Renderer renderer, float beginAlpha, float endAlpha, float time, AlphaChangeEffectCallBack callBack)
+	protected IEnumerator AlphaChangeEffectCoroutine(Renderer renderer, float beginAlpha, float endAlpha, float time, AlphaChangeEffectCallBack callBack = null)
 	{
 		float curAlpha = beginAlpha;
 		float curTime = 0;

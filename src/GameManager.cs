@@ -430,6 +430,7 @@ public class GameManager : MonoBehaviour
     public void ExitEditMode()
     {
         RestartGame();
+        gameUIObj.SetActive(true);
         SetAllInputFieldEnable(false);
     }
 }

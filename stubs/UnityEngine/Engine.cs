@@ -67,12 +67,15 @@ namespace UnityEngine
         private static bool tapPending;
         private static int frame;
         private static long yields;
+        private static Dictionary<FieldInfo, object> launchValues = new Dictionary<FieldInfo, object>();
+        private static HashSet<Assembly> noted = new HashSet<Assembly>();
 
         // Builds the scene, then runs every Awake before any Start.
         public static void LoadScene(Action build)
         {
             loading = true;
             build();
+            NoteLaunchValues();
             loading = false;
             foreach (GameObject root in objects.Where(o => o.transform.parent == null).ToList())
             {
@@ -164,29 +167,42 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        // Clears the scene and resets the statics of the game and of these stand-ins, as a new
-        // launch of the program would.
+        // Clears the scene and sets the statics of the game and of these stand-ins back to their
+        // values at launch (objects made since are dropped), as a new launch of the program would.
         public static void Clear()
         {
-            Assembly engine = typeof(Engine).Assembly;
-            IEnumerable<Assembly> assemblies = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(a => a == engine || a.GetReferencedAssemblies().Any(r => r.Name == engine.GetName().Name));
-            foreach (Type type in assemblies.SelectMany(a => a.GetTypes()))
+            NoteLaunchValues();
+            foreach (KeyValuePair<FieldInfo, object> launch in launchValues)
             {
-                if (type.IsGenericTypeDefinition || type.Name.StartsWith("<"))
+                if (launch.Value == null || launch.Value is string || launch.Key.FieldType.IsValueType)
                 {
-                    continue;
+                    launch.Key.SetValue(null, launch.Value);
                 }
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            }
+            objects.Clear();
+            behaviours.Clear();
+            waiting.Clear();
+            endOfFrame.Clear();
+            toDestroy.Clear();
+        }
+
+        private static void NoteLaunchValues()
+        {
+            string engine = typeof(Engine).Assembly.GetName().Name;
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if ((assembly.GetName().Name == engine || assembly.GetReferencedAssemblies().Any(a => a.Name == engine)) && noted.Add(assembly))
                 {
-                    if (!field.IsLiteral && !field.IsInitOnly)
+                    foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
                     {
-                        field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                        foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            if (!field.IsLiteral && !field.IsInitOnly)
+                            {
+                                launchValues[field] = field.GetValue(null);
+                            }
+                        }
                     }
-                }
-                if (type.TypeInitializer != null)
-                {
-                    type.TypeInitializer.Invoke(null, null);
                 }
             }
         }

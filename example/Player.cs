@@ -176,8 +176,9 @@ public static class Player
     // Types into constellation n's label, if it is shown and enabled.
     public static void Label(int n, string text)
     {
-        InputField field = GameObject.Find("Labels").transform.Cast<Transform>().ElementAt(n - 1).GetComponent<InputField>();
-        if (!field.gameObject.activeInHierarchy || !field.enabled)
+        Transform label = GameObject.Find("Labels").transform.Cast<Transform>().ElementAtOrDefault(n - 1);
+        InputField field = label == null ? null : label.GetComponent<InputField>();
+        if (field == null || !field.gameObject.activeInHierarchy || !field.enabled)
         {
             Console.WriteLine("label " + n + " can't be edited now");
             return;

@@ -15,7 +15,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Player.Run(line);
+            try
+            {
+                Player.Run(line);
+            }
+            catch (FormatException)
+            {
+                Console.WriteLine(Player.Help);
+            }
         }
         Engine.Quit();
     }

@@ -23,10 +23,12 @@ public class BallFunction : MonoBehaviour
         }
     }
 
+    // Lights the star with a pick sound.
     public void ActiveStar()
     {
         BaseGameFrame frame = GetComponentInParent<BaseGameFrame>();
         GetComponent<Renderer>().material.color = Color.yellow;
+        SoundManager.Instance.PlayPickAudio();
         LineRenderLogic.Instance.AddLine(transform.position, connectObjList[0].transform.position, frame);
         frame.AddCurActiveCount();
     }

@@ -83,9 +83,11 @@ public class JobTests : GameTest
         Player.Turn(-30, 30);
         Player.Wait(0.2f);
         Assert.Equal(0, Lit(Current));
+        output.GetStringBuilder().Clear();
         Assert.True(Player.Align());
         Player.Wait(0.1f);
         Assert.Equal(1, Lit(Current));
+        Assert.Contains("[sound] pick", output.ToString());
         LineRenderGradient line = Current.lineList[0].GetComponent<LineRenderGradient>();
         Assert.NotEqual(line.endPos, line.lineRender.GetPosition(1));
         Assert.False(BallFunction.enable);

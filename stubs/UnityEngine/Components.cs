@@ -142,16 +142,10 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         private Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        private string playing;
 
         public AnimationState this[string name]
         {
             get { return states.ContainsKey(name) ? states[name] : null; }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return playing == name;
         }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -165,7 +159,6 @@ namespace UnityEngine
             {
                 return false;
             }
-            playing = animation;
             Console.WriteLine("[animation] " + name + ": " + animation);
             return true;
         }
@@ -175,9 +168,9 @@ namespace UnityEngine
             Play(animation);
         }
 
+        // Nothing plays here beyond the printed start of a state.
         public void Stop()
         {
-            playing = null;
         }
 
         internal override void AfterCopy()
@@ -188,11 +181,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private string state;
-
         public void CrossFade(string stateName, float transitionDuration)
         {
-            state = stateName;
             Console.WriteLine("[animation] " + name + ": " + stateName);
         }
     }
@@ -219,13 +209,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public AudioRolloffMode rolloffMode;
-        private float playTime = float.MinValue;
-
-        public bool isPlaying { get { return clip != null && Time.time - playTime < clip.length; } }
 
         public void Play()
         {
-            playTime = Time.time;
             Console.WriteLine("[sound] " + (clip == null ? "none" : clip.name));
         }
     }

@@ -115,6 +115,11 @@ public static class Player
     public static bool Align()
     {
         BaseGameFrame frame = AtTitle ? StartGame.Instance.startGameFrame : CurrentFrame;
+        if (frame == null || CheckObj.Instance.objList.Count == 0 || !CheckObj.Instance.gameObject.activeInHierarchy)
+        {
+            Console.WriteLine("no triangle is shown");
+            return false;
+        }
         Vector3 from = View.localEulerAngles;
         const float step = 0.25f;
         for (int ring = 0; ring <= 60 / step; ring++)

@@ -271,6 +271,7 @@ public class StartGame : BaseGameFrame
         scale = false;
         start = true;
         CheckObj.Instance.gameObject.SetActive(true);
+        InputRayObj.Instance.SetVisible(false);
         StartCoroutine(HideLogoAndStartInTime());
     }
 

@@ -69,6 +69,7 @@ public class JobTests : GameTest
         Assert.True(Player.Align());
         Player.Wait(0.2f);
         Assert.False(Shown("StartGuide"));
+        Assert.False(InputRayObj.Instance.gameObject.activeSelf);
         Player.Wait(3.2f);
         Assert.False(Shown("start"));
         Assert.True(Current.gameObject.activeInHierarchy);

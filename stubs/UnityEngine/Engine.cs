@@ -120,22 +120,18 @@ namespace UnityEngine
             waiting = new List<Coroutine>();
             foreach (Coroutine coroutine in resumable)
             {
-                coroutine.stopped |= !coroutine.owner.gameObject.activeInHierarchy;
-                if (!coroutine.stopped)
+                if (IsReady(coroutine))
                 {
-                    if (IsReady(coroutine))
-                    {
-                        Resume(coroutine);
-                    }
-                    else
-                    {
-                        waiting.Add(coroutine);
-                    }
+                    Resume(coroutine);
+                }
+                else if (!coroutine.stopped)
+                {
+                    waiting.Add(coroutine);
                 }
             }
             resumable = endOfFrame;
             endOfFrame = new List<Coroutine>();
-            foreach (Coroutine coroutine in resumable.Where(c => !c.stopped))
+            foreach (Coroutine coroutine in resumable)
             {
                 Resume(coroutine);
             }
@@ -151,7 +147,6 @@ namespace UnityEngine
             toDestroy.Clear();
             objects.RemoveAll(o => Root(o).destroyed);
             behaviours.RemoveAll(b => Root(b.gameObject).destroyed);
-            StopInactiveCoroutines();
             Input.tapped = false;
         }
 
@@ -274,8 +269,14 @@ namespace UnityEngine
             return coroutine;
         }
 
+        // Coroutines stop with their object: one whose object is no longer active does not resume.
         private static void Resume(Coroutine coroutine)
         {
+            if (coroutine.stopped || !coroutine.owner.gameObject.activeInHierarchy)
+            {
+                coroutine.stopped = true;
+                return;
+            }
             bool more;
             try
             {
@@ -289,11 +290,6 @@ namespace UnityEngine
             if (!more)
             {
                 coroutine.done = true;
-                return;
-            }
-            if (!coroutine.owner.gameObject.activeInHierarchy)
-            {
-                coroutine.stopped = true;
                 return;
             }
             coroutine.waitFor = coroutine.routine.Current;
@@ -320,7 +316,7 @@ namespace UnityEngine
             return frame > coroutine.yieldFrame;
         }
 
-        // Coroutines stop with their object.
+        // Deactivating an object stops its coroutines at once, even if it is active again before they resume.
         internal static void StopInactiveCoroutines()
         {
             foreach (Coroutine coroutine in waiting.Concat(endOfFrame))

@@ -1,3 +1,4 @@
+using System.Linq;
 using CompleteProject;
 using Game;
 using UnityEngine;
@@ -16,7 +17,7 @@ public static class Scene
 
     static void Build()
     {
-        // Every camera sits at the origin looking along +z.
+        // Every camera sits at the origin looking along +z; a ViewCam turns with its constellation.
         GameObject mobile = Make("MobileCamera", null);
         mobile.tag = "MainCamera";
         Camera mobileCam = mobile.AddComponent<Camera>();
@@ -193,9 +194,11 @@ public static class Scene
         return star;
     }
 
+    // Each constellation lies in its own part of the sky: its frame is turned 30 degrees per place.
     static T Frame<T>(string name, Transform parent, GameObject labels) where T : BaseGameFrame
     {
         GameObject frame = Make(name, parent);
+        frame.transform.localEulerAngles = new Vector3(0, 30 * (parent.Cast<Transform>().Count() - 1), 0);
         T game = frame.AddComponent<T>();
         frame.AddComponent<RandomCreate>();
         GameObject proto = Star(frame.transform, "Proto", 0, 0);

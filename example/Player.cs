@@ -196,7 +196,8 @@ public static class Player
     {
         GameManager game = GameManager.Instance;
         Console.WriteLine(string.Format("-- {0:F1} s, view pitch {1:F2} yaw {2:F2}", Time.time, View.localEulerAngles.x, View.localEulerAngles.y));
-        OpenScreen splash = GameObject.Find("OpenScreen") == null ? null : GameObject.Find("OpenScreen").GetComponent<OpenScreen>();
+        GameObject splashObj = GameObject.Find("OpenScreen");
+        OpenScreen splash = splashObj == null ? null : splashObj.GetComponent<OpenScreen>();
         Console.WriteLine(splash == null ? "splash: gone" : string.Format("splash: image a={0:F2}, \"{1}\" and \"{2}\" a={3:F2}", splash.image.color.a, splash.title.text, splash.content.text, splash.title.color.a));
         if (AtTitle)
         {

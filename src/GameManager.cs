@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Singleton that owns the ordered list of constellation frames, tracks how many are finished and
-/// which one is current, and saves progress as that index.
+/// which one is current, and saves progress as the finished count.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -39,6 +39,7 @@ public class GameManager : MonoBehaviour
         // GameManager.Instance from their own Awake.
         Instance = this;
         curFrameIndex = 0;
+        curFinishCount = PlayerPrefs.GetInt("GameFrameStep");
     }
 
     void OnApplicationQuit()
@@ -395,7 +396,7 @@ public class GameManager : MonoBehaviour
 
     public void SaveGame()
     {
-        PlayerPrefs.SetInt("GameFrameStep", curFrameIndex);
+        PlayerPrefs.SetInt("GameFrameStep", curFinishCount);
     }
 
     /// <summary>
@@ -403,17 +404,18 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void LoadGame()
     {
-        // The saved step doubles as the finished count, because frames are completed strictly in
-        // order. If the key is missing the value is 0 and the game starts fresh.
+        // The saved step is the finished count, and doubles as the current index because frames
+        // are completed strictly in order. If the key is missing the value is 0 and the game
+        // starts fresh.
         int frameStep = PlayerPrefs.GetInt("GameFrameStep");
-        curFrameIndex = frameStep;
+        curFrameIndex = Mathf.Min(frameStep, baseGameFrameList.Count - 1);
 
-        curFinishCount = curFrameIndex;
+        curFinishCount = frameStep;
 
         {
-            // Every frame before the saved step is shown in its finished static state with its
-            // label. The saved index must be below the list size, or line 366 goes out of range.
-            for (int i = 0; i < curFrameIndex; ++i)
+            // Every finished frame is shown in its finished static state with its label. When all
+            // are finished the current index stays on the last one and the restart button shows.
+            for (int i = 0; i < curFinishCount; ++i)
             {
                 baseGameFrameList[i].gameObject.SetActive(true);
                 baseGameFrameList[i].HideAllStar();
@@ -421,6 +423,7 @@ public class GameManager : MonoBehaviour
                 baseGameFrameList[i].staticObjBase.SetActive(true);
             }
             baseGameFrameList[curFrameIndex].gameObject.SetActive(true);
+            Game.Restart.Instance.gameObject.SetActive(curFinishCount == baseGameFrameList.Count);
         }
     }
     /// <summary>

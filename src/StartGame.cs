@@ -66,6 +66,7 @@ public class StartGame : BaseGameFrame
         // After a finished game the title is skipped and play starts directly.
         if (CheckObj.restart)
         {
+            start = true;
             StartCoroutine(HideLogoAndStartInTime());
         }
 

@@ -264,6 +264,30 @@ public class JobTests : GameTest
     }
 
     [Fact]
+    public void AFinishedGameIsStillFinishedAtTheNextLaunch()
+    {
+        Launch(11);
+        StartPlay();
+        Player.Click("unlock");
+        Player.Wait(45);
+        Engine.Quit();
+        Assert.Contains("\"GameFrameStep\":12", Saved);
+        Launch();
+        StartPlay();
+        Assert.Equal(12, Manager.curFinishCount);
+        Assert.True(Current.staticObjBase.activeInHierarchy);
+        Assert.True(Shown("restart"));
+    }
+
+    [Fact]
+    public void QuittingAtTheTitleKeepsTheSavedStep()
+    {
+        Launch(3);
+        Engine.Quit();
+        Assert.Contains("\"GameFrameStep\":3", Saved);
+    }
+
+    [Fact]
     public void GazingAtRecordRecordsAndLookingAwayPlaysItBack()
     {
         Launch();

@@ -25,7 +25,7 @@ public class RandomCreate : MonoBehaviour {
 		gameFrame = GetComponent<BaseGameFrame> ();
 		gameFrame.randomCreate = this;
 		viewCamBeginEulerAngles = viewCam.transform.localEulerAngles;
-		CreateRandomStarTenTimes ();
+		CreateRandomStars ();
 		SetStarObjOrder ();
 	}
 
@@ -41,7 +41,7 @@ public class RandomCreate : MonoBehaviour {
 		return Vector3.Cross (vec1, vec2).z;
 	}
 
-	private void CreateRandomStarTenTimes(){
+	private void CreateRandomStars(){
 		starObjList = new List<GameObject> ();
 		starPosList = new List<Vector3> ();
 		hasActiveList = new List<bool> ();
@@ -94,19 +94,19 @@ public class RandomCreate : MonoBehaviour {
 		if (gameFrame.IsAllFinish ()) {
 			return;
 		}
-		List<int> activeList = new List<int> ();
-		List<int> noActiveList = new List<int> ();
+		List<int> inactiveList = new List<int> ();
+		List<int> otherList = new List<int> ();
 		for (int j = 0; j < hasActiveList.Count; j++) {
 			if (!hasActiveList [j])
 			{
-				activeList.Add (j);
+				inactiveList.Add (j);
 			}
-			noActiveList.Add (j);
+			otherList.Add (j);
 		}
-		int random = activeList [Random.Range (0, activeList.Count - 1)];
-		noActiveList.Remove (random);
-		noActiveList.Remove (random + 1);
-		int random2 = noActiveList [Random.Range (0, noActiveList.Count - 1)];
+		int random = inactiveList [Random.Range (0, inactiveList.Count - 1)];
+		otherList.Remove (random);
+		otherList.Remove (random + 1);
+		int random2 = otherList [Random.Range (0, otherList.Count - 1)];
 
 		currentActiveObjIndex = random;
 		if (CheckObj.Instance.objList.Count == 0) {

@@ -12,7 +12,7 @@ public class DeerGame : BaseGameFrame
 
 	private GameObject lu_move;
 
-	private GameObject starExplored;
+	private GameObject starExplode;
 
 	private Animation lu_moveAni;
 
@@ -24,10 +24,10 @@ public class DeerGame : BaseGameFrame
 		lu_static = transform.Find("lu_static").gameObject;
 		lu_move = transform.Find("lu_move").gameObject;
 		this.lu_moveAni = this.lu_move.transform.Find("lu_star").GetComponent<Animation>();
-		starExplored = transform.Find("star_explode").gameObject;
+		starExplode = transform.Find("star_explode").gameObject;
 		lu_static.SetActive(false);
 		lu_move.SetActive(false);
-		starExplored.SetActive(false);
+		starExplode.SetActive(false);
 		staticObjBase = lu_static;
 	}
 
@@ -41,7 +41,7 @@ public class DeerGame : BaseGameFrame
 	{
 		lu_static.SetActive(false);
 		lu_move.SetActive(false);
-		starExplored.SetActive(false);
+		starExplode.SetActive(false);
 	}
 
 
@@ -53,7 +53,7 @@ public class DeerGame : BaseGameFrame
 
 	private IEnumerator DeerFinish()
 	{
-		starExplored.SetActive(true);
+		starExplode.SetActive(true);
 		this.lu_move.SetActive(true);
 		Renderer rendererComponent = this.lu_move.GetComponentInChildren<Renderer>();
 		Material[] materials = rendererComponent.materials;
@@ -80,7 +80,7 @@ public class DeerGame : BaseGameFrame
 		lu_moveAni.Play("idle");
 		// Timeline: idle, then the explosion is hidden after 1 s, then run starts 2 s later.
 		yield return new WaitForSeconds(1f);
-		this.starExplored.SetActive(false);
+		this.starExplode.SetActive(false);
 		yield return new WaitForSeconds(2f);
 		lu_moveAni.CrossFade("run", 0.3f);
 		(lu_move.GetComponent("SM_rotateThis") as MonoBehaviour).enabled = true;
@@ -97,7 +97,7 @@ public class DeerGame : BaseGameFrame
 		}
 		this.lu_move.SetActive(false);
 		SoundManager.Instance.PlayAppearAudio();
-		starExplored.SetActive(true);
+		starExplode.SetActive(true);
 		HideAllStar();
 		// AppearInTime is initialised before the object is activated.
 		lu_static.GetComponent<AppearInTime>().Init();
@@ -109,7 +109,7 @@ public class DeerGame : BaseGameFrame
 		} 
 		StartCoroutine(this.AlphaChangeEffectCoroutine(lu_static.GetComponent<Renderer>(), 0, 1, 2,null));
 		yield return new WaitForSeconds(2f);
-		this.starExplored.SetActive(false);
+		this.starExplode.SetActive(false);
 		// The restart control appears 2 s after the static fade starts, by which time that fade is
 		// complete.
 		Game.Restart.Instance.gameObject.SetActive(true);

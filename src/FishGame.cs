@@ -46,10 +46,10 @@ public class FishGame : BaseGameFrame
 	public override void Finish()
 	{
 		base.Finish();
-		StartCoroutine(FinishiEffect());
+		StartCoroutine(FinishEffect());
 	}
 
-	private IEnumerator FinishiEffect()
+	private IEnumerator FinishEffect()
 	{
 		whaleObj.SetActive(true);
 		Material[] materials = this.whaleRenderer.materials;

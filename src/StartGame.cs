@@ -61,7 +61,7 @@ public class StartGame : BaseGameFrame
 
         // The calls in HideAllStarEnumerator wait two frames so other managers have run their
         // Start, including GameManager setting Instance.
-        StartCoroutine(HideAllStarEnumrator());//延迟一帧执行隐藏所有星星，防止Editor模式隐藏数值没重置回来
+        StartCoroutine(HideAllStarEnumerator());//延迟一帧执行隐藏所有星星，防止Editor模式隐藏数值没重置回来
 
         // After a finished game the title is skipped and play starts directly.
         if (CheckObj.restart)
@@ -128,17 +128,17 @@ public class StartGame : BaseGameFrame
         startGameFrame = transform.parent.GetComponentInChildren<BaseGameFrame>();
         startGameCam = transform.GetComponentInChildren<Camera>();
 
-        List<BallFunction> dispalyBallFunctionList = startGameFrame.ballFunctionList;
+        List<BallFunction> displayBallFunctionList = startGameFrame.ballFunctionList;
         CheckObj.Instance.objList = new List<GameObject>();
-        for (int i = 0; i < dispalyBallFunctionList.Count; ++i)
+        for (int i = 0; i < displayBallFunctionList.Count; ++i)
         {
             //
             // 这里是计算出游戏开始界面的UI点,手机界面图上的位置
             //
-            Vector3 pos = startGameCam.WorldToViewportPoint(dispalyBallFunctionList[i].transform.position + new Vector3(0, 50, 0));
+            Vector3 pos = startGameCam.WorldToViewportPoint(displayBallFunctionList[i].transform.position + new Vector3(0, 50, 0));
 
             //每个按钮对应的目标物体
-            GameObject obj = GameObject.Instantiate(dispalyBallFunctionList[i].transform.parent.gameObject);
+            GameObject obj = GameObject.Instantiate(displayBallFunctionList[i].transform.parent.gameObject);
 
             obj.transform.position = CamMgr.Instance.MobileCamera.ViewportToWorldPoint(pos);//转换UI点到世界坐标
 
@@ -158,7 +158,7 @@ public class StartGame : BaseGameFrame
     /// 隐藏所有的星星
     /// </summary>
     /// <returns></returns>
-    IEnumerator HideAllStarEnumrator()
+    IEnumerator HideAllStarEnumerator()
     {
         yield return null;
         yield return null;

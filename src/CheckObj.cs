@@ -49,11 +49,11 @@ public class CheckObj : MonoBehaviour {
 	{
 		// Destroy takes effect at the end of the frame, so removing children while iterating the
 		// transform does not skip any.
-		foreach (Transform obj in base.transform)
+		foreach (Transform obj in transform)
 		{
 			if (obj.gameObject.name.Contains("LineRenderObj"))
 			{
-				UnityEngine.Object.Destroy(obj.gameObject);
+				Destroy(obj.gameObject);
 			}
 		}
 		this.lineRendererList = new List<LineRenderGradient>();
@@ -65,7 +65,7 @@ public class CheckObj : MonoBehaviour {
 		while (i < this.objList.Count - 1)
 		{
 			LineRenderGradient lineRenderGradient = LineRenderLogic.Instance.CreateLineObj(this.objList[i].transform.position, this.objList[(i + 1 != this.objList.Count) ? (i + 1) : 0].transform.position);
-			lineRenderGradient.gameObject.transform.parent = base.transform;
+			lineRenderGradient.gameObject.transform.parent = transform;
 			// With world space off, the line's points are read relative to this transform, so the
 			// lines move with it.
 			lineRenderGradient.lineRender.useWorldSpace = false;
@@ -80,13 +80,13 @@ public class CheckObj : MonoBehaviour {
 		}
 		while (i < this.objList.Count)
 		{
-			LineRenderGradient lineRenderGradient2 = LineRenderLogic.Instance.CreateLineObj(this.objList[i].transform.position, this.objList[(i + 1 != this.objList.Count) ? (i + 1) : 0].transform.position);
-			lineRenderGradient2.gameObject.transform.parent = base.transform;
-			lineRenderGradient2.lineRender.useWorldSpace = false;
-			this.lineRendererList.Add(lineRenderGradient2);
+			LineRenderGradient lineRenderGradient = LineRenderLogic.Instance.CreateLineObj(this.objList[i].transform.position, this.objList[(i + 1 != this.objList.Count) ? (i + 1) : 0].transform.position);
+			lineRenderGradient.gameObject.transform.parent = transform;
+			lineRenderGradient.lineRender.useWorldSpace = false;
+			this.lineRendererList.Add(lineRenderGradient);
 			if (GameManager.Instance.baseGameFrameList[GameManager.Instance.curFrameIndex].gameObject.activeInHierarchy)
 			{
-				GameManager.Instance.baseGameFrameList[GameManager.Instance.curFrameIndex].AlphaChangeEffect(lineRenderGradient2.lineRender.GetComponent<Renderer>(), 0f, 1f, 2f, delegate
+				GameManager.Instance.baseGameFrameList[GameManager.Instance.curFrameIndex].AlphaChangeEffect(lineRenderGradient.lineRender.GetComponent<Renderer>(), 0f, 1f, 2f, delegate
 				{
 					BallFunction.enable = true;
 				});
@@ -110,7 +110,7 @@ public class CheckObj : MonoBehaviour {
 		// This clears every child of Instance, not only the line objects.
 		foreach (Transform obj in CheckObj.Instance.transform)
 		{
-			UnityEngine.Object.Destroy(obj.gameObject);
+			Destroy(obj.gameObject);
 		}
 	}
 

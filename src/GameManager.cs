@@ -230,7 +230,6 @@ public class GameManager : MonoBehaviour
         // star done. The checker stays hidden meanwhile so player input cannot interleave with the
         // auto-advance.
         var curFrame = baseGameFrameList[curFrameIndex];
-        int index = curFrame.curActiveCount;
 
         BallFunction.enable = true;
 

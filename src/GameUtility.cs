@@ -45,8 +45,6 @@ public class GameUtility : MonoBehaviour {
 	/// <param name="distance">Distance 距离 视口 单位 Unit</param>
 	public static bool CheckHasCover(BaseGameFrame gameFrame, List<Vector3> checkList, float distance){
 		Camera cam = CamMgr.Instance.MainCam;
-		List<BallFunction> ballList = new List<BallFunction>();
-        ballList.Clear();
 		int i = 0;
 		for (; i < checkList.Count; i++) {
 			int j = 0;
@@ -58,7 +56,6 @@ public class GameUtility : MonoBehaviour {
 				Vector2 checkPos2 = new Vector2(checkPos.x, checkPos.y);
 				if ( Vector2.Distance(ballPos2, checkPos2) <= distance )
 				{
-					ballList.Add (gameFrame.ballFunctionList [j]);
 					break;
 				}
 			}

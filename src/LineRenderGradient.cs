@@ -22,7 +22,7 @@ public class LineRenderGradient : MonoBehaviour {
 	void Update () {
 		if ( playGradient )
 		{
-			Vector3 deltaPos = (endPos - beginPos) / (float)time * Time.deltaTime;
+			Vector3 deltaPos = (endPos - beginPos) / time * Time.deltaTime;
 			interPolatingPos += deltaPos;
 
 			if (Vector3.Distance(interPolatingPos, beginPos) >= Vector3.Distance(beginPos, endPos))

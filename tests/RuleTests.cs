@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that play rests on.
 public class RuleTests : GameTest
 {
     [Fact]

@@ -6,8 +6,8 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/JOBS.md, through the game as the example loads and plays it.
-public class JobTests : GameTest
+// One test for each thing the player does, through the game as the example loads and plays it.
+public class PlayTests : GameTest
 {
     [Fact]
     public void SplashFadesInHoldsFadesOutAndGoes()

@@ -161,7 +161,7 @@ public class RandomCreate : MonoBehaviour {
 
 	private Vector3 CreateRandomStar(){
 		bool isCorrect = false;
-		Vector3 pos = new Vector3 (0.0f, 0.0f, 0.0f);
+		Vector3 pos = Vector3.zero;
 		int repeatNum = 0;
 		while (!isCorrect) {
 			pos = GetRandomPos ();
